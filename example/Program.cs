@@ -21,6 +21,8 @@ public class Program
 		string line;
 		while (!Application.quitting && (line = Console.ReadLine()) != null)
 			Console.WriteLine(game.Do(line));
+		if (Application.quitting)
+			Console.WriteLine("[Application] quit");
 	}
 
 	public Program()

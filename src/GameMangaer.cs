@@ -423,8 +423,9 @@ public class GameMangaer : MonoBehaviour {
 	public void Replay()
 	{
 		// After a win levelnumber was already advanced, so it is stepped back to replay the same
-		// mission; at 5 it was clamped and is left as is.
-		if(isnextlevel && GlobalScripts.GlobalInfo.levelnumber != 5)
+		// mission; after the last mission it was clamped instead, the full-completion screen
+		// shows, and it is left as is.
+		if(isnextlevel && !complete.activeSelf)
 		{
 			GlobalScripts.GlobalInfo.levelnumber--;
 		}
