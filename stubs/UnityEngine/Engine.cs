@@ -157,7 +157,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public const float width = 800, height = 480;
+		const float width = 800, height = 480;
 		public float fieldOfView = 60;
 		public static Camera main
 		{

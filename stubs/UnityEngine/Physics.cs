@@ -68,7 +68,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -138,7 +137,7 @@ namespace UnityEngine
 					leave = Math.Min(leave, Math.Max(t1, t2));
 				}
 				if (enter <= leave && enter < hit.distance)
-					hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * enter, distance = enter };
+					hit = new RaycastHit { collider = c, distance = enter };
 			}
 			return hit.collider != null;
 		}
