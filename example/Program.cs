@@ -79,7 +79,10 @@ public class Program
 		else if (w[0] == "slider" && controller is GameMangaer)
 			((GameMangaer)controller).slider.value = Number(w, 1);
 		else if (!Press(w))
+		{
 			Console.WriteLine("unknown command: " + line);
+			return Status();
+		}
 		Run(1);
 		return Status();
 	}
