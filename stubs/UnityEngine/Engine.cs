@@ -19,7 +19,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.now += Time.deltaTime;
-			List<MonoBehaviour> scripts = Scripts();
+			List<MonoBehaviour> scripts = GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 			foreach (MonoBehaviour s in scripts.Where(s => !s.started && s.isActiveAndEnabled))
 			{
 				s.started = true;
@@ -38,7 +38,7 @@ namespace UnityEngine
 				}
 			}
 			Physics.Step(Time.deltaTime);
-			foreach (MonoBehaviour s in Scripts().Where(s => s.started && s.isActiveAndEnabled))
+			foreach (MonoBehaviour s in scripts.Where(s => s.started && s.isActiveAndEnabled))
 				s.Call("OnGUI");
 			foreach (var d in destroys.Where(d => d.Value <= Time.now).ToList())
 			{
@@ -52,16 +52,11 @@ namespace UnityEngine
 		/// <summary>Ends every object of the scene, as loading another scene does.</summary>
 		public static void Unload()
 		{
-			foreach (GameObject g in GameObject.all.ToList())
+			foreach (GameObject g in GameObject.all.Where(g => g.transform.parent == null).ToList())
 				g.Kill();
 			destroys.Clear();
 			Physics.touching.Clear();
 			Application.levelToLoad = null;
-		}
-
-		internal static List<MonoBehaviour> Scripts()
-		{
-			return GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		}
 
 		internal static void Advance(MonoBehaviour s, int i)

@@ -86,15 +86,15 @@ namespace UnityEngine
 			foreach (Rigidbody b in GameObject.all.Where(g => g.activeInHierarchy).Select(g => g.rigidbody).Where(b => b != null && !b.isKinematic))
 				b.transform.position += b.velocity * dt;
 			List<Collider> all = Colliders();
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					Vector3 lo = Max(a.min, b.min), hi = Min(a.max, b.max);
-					if (ra == rb || lo.x > hi.x || lo.y > hi.y || lo.z > hi.z)
+					if (bodies[i] == bodies[j] || lo.x > hi.x || lo.y > hi.y || lo.z > hi.z)
 						continue;
 					var pair = Tuple.Create(a, b);
 					now.Add(pair);
