@@ -134,11 +134,13 @@ public class AiTankBehaviour : MonoBehaviour
         }
 	}
 	/// <summary>
-	/// Subtracts damage; decrements the remaining-enemy count once, on the hit that reaches 0,
-	/// since later hits only raise pd if blood is negative.
+	/// Subtracts damage; decrements the remaining-enemy count once, on the hit that reaches 0;
+	/// a destroyed tank takes no more hits.
 	/// </summary>
 	public void HealthFunc(float blood)
 	{
+		if (pd <= 0)
+			return;
 		pd -= blood;
 		if (pd <= 0)
 		{

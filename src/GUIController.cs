@@ -131,9 +131,9 @@ public class GUIController : MonoBehaviour {
 		// Level n loads only when n is at most saved+1, so saved 2 allows up to 3.
 		if((PlayerPrefs.GetInt("NightTankLevel")+1)>=GlobalScripts.GlobalInfo.levelnumber){
 		Application.LoadLevel("Loading");
-	}
 		GameObject admob = GameObject.Find("Admob");
 		admob.transform.GetComponent<AdmobAdTest>().HideMyBanner();
+		}
 	}
 	
 	public void ClickMusic()

@@ -215,9 +215,10 @@ public class MoveAiArymycar : MonoBehaviour {
 	
 	public void HealthFunc(float blood)
 	{
+		// A car already at zero takes no more hits, so childcount falls once.
+		if(pd <= 0)
+			return;
 		pd -= blood;
-		// Clamping to zero makes pd != 0 false afterwards, so later hits do not decrement
-		// childcount again.
 		if(pd <= 0)
 		{
 			pd = 0;

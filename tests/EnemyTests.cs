@@ -26,6 +26,7 @@ public class EnemyTests
 		t.HealthFunc(60);
 		Assert.True(t.smoke[0].activeSelf && t.smoke[1].activeSelf);
 		t.HealthFunc(40);
+		t.HealthFunc(40);
 		Assert.Equal(1, GameMangaer.childcount);
 		g.Do("wait 0.02");
 		Assert.False(t.gameObject.activeSelf);
@@ -80,6 +81,8 @@ public class EnemyTests
 		c.HealthFunc(60);
 		Assert.True(c.smoke.activeSelf);
 		c.HealthFunc(40);
+		c.HealthFunc(40);
+		Assert.Equal(2, GameMangaer.childcount);
 		g.Do("wait 0.1");
 		Assert.False(c.wheel[0].rigidbody.isKinematic || c.armycarbody.rigidbody.isKinematic);
 		Assert.True(c.wheel[0].rigidbody.velocity.y > 0);
