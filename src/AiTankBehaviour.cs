@@ -83,7 +83,7 @@ public class AiTankBehaviour : MonoBehaviour
             {
                 shotTime += Time.deltaTime;
                 this.realAimPos = mytank.transform.position;
-                Vector3 vec = Vector3.zero; vec = this.realAimPos - this.Turret.position; angle = Vector3.Angle(this.Turret.up, vec);
+                Vector3 vec = this.realAimPos - this.Turret.position; angle = Vector3.Angle(this.Turret.up, vec);
                 angle1 = Vector3.Angle(this.Turret.up, this.carronSP.forward);
                 // Barrel pitch is the angle from the turret's up axis, limited to 80-100 degrees,
                 // i.e. within 10 degrees of level.
@@ -120,7 +120,7 @@ public class AiTankBehaviour : MonoBehaviour
                 if (shotTime > Random.Range(3.0f, 6.0f))
                 {
                     this.shotTime = 0;
-                    GameObject shootFlame = (GameObject)Instantiate(AiTankShootFlame, carronSP.position, carronSP.rotation);
+                    Instantiate(AiTankShootFlame, carronSP.position, carronSP.rotation);
                     GameObject AiTankShell = Instantiate(this.AiTankShell, carronSP.position, carronSP.rotation) as GameObject;
                     AiTankShell.transform.LookAt(mytank.transform.position + offset);
                 }
@@ -130,7 +130,7 @@ public class AiTankBehaviour : MonoBehaviour
         else
         {
             gameObject.SetActive(false);
-            GameObject AiTankDestoryTank = Instantiate(destroyTank, this.transform.position, this.transform.rotation) as GameObject;
+            Instantiate(destroyTank, this.transform.position, this.transform.rotation);
         }
 	}
 	/// <summary>

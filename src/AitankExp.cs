@@ -21,7 +21,7 @@ public class AitankExp : MonoBehaviour {
 	{
 		if(col.collider.gameObject.tag=="destank")
 		{
-			GameObject g=Instantiate(destroytankpar,transform.position,Quaternion.identity)as GameObject;
+			Instantiate(destroytankpar,transform.position,Quaternion.identity);
 		}
 	}
 }

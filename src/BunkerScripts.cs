@@ -55,17 +55,17 @@ public class BunkerScripts : MonoBehaviour
 					if (carronSPs.Length != 1)					{
 						// Staggered intervals of 0.4, 0.3 and 0.35 s keep the three muzzles from
 						// firing together.
-						if (shotTime >= 0.4f)						{ 							GameObject shootFlame = (GameObject)Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation);
+						if (shotTime >= 0.4f)						{ 							Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation);
 							GameObject bunkershell = Instantiate(bunkerShell, carronSPs[0].position, carronSPs[0].rotation) as GameObject;
 							bunkershell.transform.LookAt(mytank.transform.position + offset);							shotTime = 0.0f;
 							shootflag=false;						}
 
-						if (shotTime1 >= 0.3f)						{								GameObject shootFlame1 = (GameObject)Instantiate(bunkerFlame, carronSPs[1].position, carronSPs[1].rotation);
+						if (shotTime1 >= 0.3f)						{								Instantiate(bunkerFlame, carronSPs[1].position, carronSPs[1].rotation);
 							GameObject bunkershell1 = Instantiate(bunkerShell, carronSPs[1].position, carronSPs[1].rotation) as GameObject;							bunkershell1.transform.LookAt(mytank.transform.position + offset);							shotTime1 = 0.0f;
-							shootflag=false;						}						if (shotTime2 >= 0.35f)						{								GameObject shootFlame2 = (GameObject)Instantiate(bunkerFlame, carronSPs[2].position, carronSPs[2].rotation);
+							shootflag=false;						}						if (shotTime2 >= 0.35f)						{								Instantiate(bunkerFlame, carronSPs[2].position, carronSPs[2].rotation);
 							GameObject bunkershell2 = Instantiate(bunkerShell, carronSPs[2].position, carronSPs[2].rotation)as GameObject;							bunkershell2.transform.LookAt(mytank.transform.position + offset);							shotTime2 = 0.0f;
 							// A single-cannon bunker fires every 6 s, using the shotTime2 timer.
-							shootflag=false;						}					}					else 					{						if (shotTime2 >= 6.0f)						{								GameObject shootFlame2 = (GameObject)Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation);
+							shootflag=false;						}					}					else 					{						if (shotTime2 >= 6.0f)						{								Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation);
 							GameObject bunkershell2 = Instantiate(bunkerShell, carronSPs[0].position, carronSPs[0].rotation) as GameObject;							bunkershell2.transform.LookAt(mytank.transform.position + offset);
 							shotTime2 = 0.0f;
 							shootflag=false;						}

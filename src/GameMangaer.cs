@@ -278,8 +278,8 @@ public class GameMangaer : MonoBehaviour {
 			if(istankdes)
 			{
 
-				GameObject particle = (GameObject)Instantiate(mytankdestroypar,mytank.transform.position,mytank.transform.rotation);
-				GameObject tankdes = (GameObject)Instantiate(mytankdestroy,mytank.transform.position,mytank.transform.rotation);
+				Instantiate(mytankdestroypar,mytank.transform.position,mytank.transform.rotation);
+				Instantiate(mytankdestroy,mytank.transform.position,mytank.transform.rotation);
 				istankdes = false;
 			}
 			// Slows time by deltaTime per frame until under 0.1, then freezes and shows the fail

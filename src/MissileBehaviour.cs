@@ -25,7 +25,7 @@ public class MissileBehaviour : MonoBehaviour
 		// A collision can report no contacts; then no explosion is spawned.
 		if (col.contacts.Length != 0)
 		{
-			GameObject flame = Instantiate(explosion, col.contacts[0].point, transform.rotation) as GameObject;
+			Instantiate(explosion, col.contacts[0].point, transform.rotation);
 		}
 		Destroy(this.gameObject);
 

@@ -91,8 +91,7 @@ public class MoveAiArymycar : MonoBehaviour {
 				
 				
 				realAimPos = mytank.transform.position;
-				Vector3 forward = Vector3.zero;
-				forward = realAimPos - Turret.position;
+				Vector3 forward = realAimPos - Turret.position;
 				x = Vector3.Angle(Turret.up,forward);
 				y = Vector3.Angle(Turret.up,carronSP.forward);
 				// Barrel pitch is limited to 10 degrees either side of level, and turned at most
@@ -139,7 +138,7 @@ public class MoveAiArymycar : MonoBehaviour {
 					shotTime = 0;
 					
 					
-					GameObject _tankshootflame = (GameObject) Instantiate(AiTankShootFlame, carronSP.position,
+					Instantiate(AiTankShootFlame, carronSP.position,
 						carronSP.rotation) ;
 					GameObject _aitankshell = (GameObject) Instantiate(AiTankShell, carronSP.position,
 						carronSP.rotation) ;

@@ -24,15 +24,15 @@ public class MyTankController : MonoBehaviour {
 		if(GlobalScripts.GlobalInfo.istankshell)
 		{
 			GlobalScripts.GlobalInfo.istankshell = false;
-			GameObject flame = Instantiate(tankShootFlame, carronSP.position, carronSP.rotation) as GameObject;
-			GameObject shell = Instantiate(tankShell, carronSP.position, carronSP.rotation) as GameObject;
+			Instantiate(tankShootFlame, carronSP.position, carronSP.rotation);
+			Instantiate(tankShell, carronSP.position, carronSP.rotation);
 		}
 		// The first bullet leaves on the press, then one every gunTime while it is held.
 		shotTime -= Time.deltaTime;
 		if(GlobalScripts.GlobalInfo.isgunshell && shotTime <= 0)
 		{
 			shotTime = gunTime;
-			GameObject bullet = Instantiate(gunShell, gunSP.position, gunSP.rotation) as GameObject;
+			Instantiate(gunShell, gunSP.position, gunSP.rotation);
 		}
 	}
 }

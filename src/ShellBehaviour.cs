@@ -19,7 +19,7 @@ public class ShellBehaviour : MonoBehaviour
 	{
 		if (col.contacts.Length != 0)
 		{
-			GameObject flame = Instantiate(explosion, col.contacts[0].point, transform.rotation) as GameObject;
+			Instantiate(explosion, col.contacts[0].point, transform.rotation);
 		}
 		Destroy(this.gameObject);
 
