@@ -121,8 +121,8 @@ public class AiTankBehaviour : MonoBehaviour
                 {
                     this.shotTime = 0;
                     Instantiate(AiTankShootFlame, carronSP.position, carronSP.rotation);
-                    GameObject AiTankShell = Instantiate(this.AiTankShell, carronSP.position, carronSP.rotation) as GameObject;
-                    AiTankShell.transform.LookAt(mytank.transform.position + offset);
+                    GameObject shell = Instantiate(this.AiTankShell, carronSP.position, carronSP.rotation) as GameObject;
+                    shell.transform.LookAt(mytank.transform.position + offset);
                 }
                 offset=new Vector3(Random.Range(-5.0f,5.0f),Random.Range(0,4f),Random.Range(-4.0f,6.0f));
             }
@@ -137,11 +137,11 @@ public class AiTankBehaviour : MonoBehaviour
 	/// Subtracts damage; decrements the remaining-enemy count once, on the hit that reaches 0;
 	/// a destroyed tank takes no more hits.
 	/// </summary>
-	public void HealthFunc(float blood)
+	public void HealthFunc(float damage)
 	{
 		if (pd <= 0)
 			return;
-		pd -= blood;
+		pd -= damage;
 		if (pd <= 0)
 		{
 			pd = 0;

@@ -212,12 +212,12 @@ public class MoveAiArymycar : MonoBehaviour {
 		
 	}
 	
-	public void HealthFunc(float blood)
+	public void HealthFunc(float damage)
 	{
 		// A car already at zero takes no more hits, so childcount falls once.
 		if(pd <= 0)
 			return;
-		pd -= blood;
+		pd -= damage;
 		if(pd <= 0)
 		{
 			pd = 0;
