@@ -31,12 +31,12 @@ public class GameMangaer : MonoBehaviour {
 	private bool istankdes = true;
 	private float secTime = 0;
 
-	/// <summary>
-	/// Enemies left alive; MoveAiArymycar decrements it on each kill and reaching zero ends the
-	/// mission as won.
-	/// </summary>
 	public static int shellCount;
 
+	/// <summary>
+	/// Enemies left alive; each enemy's HealthFunc decrements it on the kill and reaching zero
+	/// ends the mission as won.
+	/// </summary>
 	public static int childcount = 0;
 	public static int gunCount;
 
