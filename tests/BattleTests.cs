@@ -5,7 +5,7 @@ using Xunit;
 public class BattleTests
 {
 	[Fact]
-	public void B1_MissionsStartWithTheirGroupWeatherClockAndEnemies()
+	public void MissionsStartWithTheirGroupWeatherClockAndEnemies()
 	{
 		var g = Game.Mission(3);
 		Assert.True(g.Battle.Mission[2].activeSelf && g.Battle.rain.activeSelf && !g.Battle.storm.activeSelf);
@@ -19,7 +19,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B2_EnemiesIdleThroughTheBriefingUntil14SecondsOrSkip()
+	public void EnemiesIdleThroughTheBriefingUntil14SecondsOrSkip()
 	{
 		var g = Game.Mission(1);
 		g.Do("wait 13.9");
@@ -36,7 +36,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B3_TheClockTurnsRedAndTheTimeOutFailsTheMission()
+	public void TheClockTurnsRedAndTheTimeOutFailsTheMission()
 	{
 		var g = Game.Mission(1);
 		g.Only("none");
@@ -48,7 +48,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B6_TheSightZoomsAndAimsOnlyOffTheUi()
+	public void TheSightZoomsAndAimsOnlyOffTheUi()
 	{
 		var g = Game.Mission(1);
 		Transform head = g.Battle.mytank.transform.GetChild(1);
@@ -67,7 +67,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B7_PauseResumeAndHome()
+	public void PauseResumeAndHome()
 	{
 		var g = Game.Mission(1);
 		g.Do("Skip");
@@ -78,7 +78,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B8_KillingEveryEnemyCompletesTheMissionAndSavesProgress()
+	public void KillingEveryEnemyCompletesTheMissionAndSavesProgress()
 	{
 		var g = Game.Mission(1);
 		PlayerPrefs.SetInt("NightTankLevel", 0);
@@ -93,7 +93,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B9_LosingLeavesAWreckAndFailsTheMission()
+	public void LosingLeavesAWreckAndFailsTheMission()
 	{
 		var g = Game.Mission(1);
 		g.Do("Skip");
@@ -110,7 +110,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void B10_B11_B12_DamagedLookResetAndBriefingSound()
+	public void DamagedLookResetAndBriefingSound()
 	{
 		var g = Game.Mission(2);
 		g.Do("disableSound");
@@ -126,7 +126,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Replay_PlaysTheMissionJustWonAndTheLastOneAfterFullCompletion()
+	public void ReplayPlaysTheMissionJustWonAndTheLastOneAfterFullCompletion()
 	{
 		var g = Game.Mission(4);
 		g.KillAll();

@@ -14,7 +14,7 @@ public class EnemyTests
 	static GameObject Shell() { return GameObject.Find("EnemyShell"); }
 
 	[Fact]
-	public void E1_AnEnemyTankTurnsFiresSmokesAndTurnsIntoAWreck()
+	public void AnEnemyTankTurnsFiresSmokesAndTurnsIntoAWreck()
 	{
 		var g = Game.Mission(1);
 		g.Only("Tank");
@@ -34,7 +34,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E1_ATankOutOfRangeFiresOnlyAfterTheLaunch()
+	public void ATankOutOfRangeFiresOnlyAfterTheLaunch()
 	{
 		var g = Game.Mission(5);
 		g.Only("Tank2");
@@ -46,7 +46,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E2_TheWreckThrowsItsTurretMeetsShellsAndGoes()
+	public void TheWreckThrowsItsTurretMeetsShellsAndGoes()
 	{
 		var g = Game.Mission(1);
 		g.Only("Tank");
@@ -64,7 +64,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E3_AnArmyCarDrivesItsWayOnceFiresAfterLaunchAndBreaksApart()
+	public void AnArmyCarDrivesItsWayOnceFiresAfterLaunchAndBreaksApart()
 	{
 		var g = Game.Mission(2);
 		g.Only("ArmyCar");
@@ -92,7 +92,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E4_BunkersFireFromTheirMuzzlesAndThreeHitsDestroyThem()
+	public void BunkersFireFromTheirMuzzlesAndThreeHitsDestroyThem()
 	{
 		var g = Game.Mission(2);
 		g.Only("Bunker");
@@ -123,7 +123,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E5_HealthBarsFaceThePlayerShrinkTurnRedAndHideInPause()
+	public void HealthBarsFaceThePlayerShrinkTurnRedAndHideInPause()
 	{
 		var g = Game.Mission(2);
 		g.Do("Skip");
@@ -144,7 +144,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E6_E7_AMissileHomesHitsForATenthAndItsEffectGoes()
+	public void AMissileHomesHitsForATenthAndItsEffectGoes()
 	{
 		var g = Game.Mission(1);
 		GameObject prefab = g.Enemy<AiTankBehaviour>("Tank").AiTankShell;
@@ -162,7 +162,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void E8_ClampAngleWrapsOneTurnThenClamps()
+	public void ClampAngleWrapsOneTurnThenClamps()
 	{
 		Assert.Equal(10f, CameraController.ClampAngle(370, -360, 360));
 		Assert.Equal(0f, CameraController.ClampAngle(-370, 0, 90));

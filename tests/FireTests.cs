@@ -4,7 +4,7 @@ using Xunit;
 public class FireTests
 {
 	[Fact]
-	public void B4_TheMainGunFiresOneShellWhenReloadedAndItDamages()
+	public void TheMainGunFiresOneShellWhenReloadedAndItDamages()
 	{
 		var g = Game.Mission(1);
 		g.Only("Tank");
@@ -21,7 +21,7 @@ public class FireTests
 	}
 
 	[Fact]
-	public void B5_BulletsFlyWhilePressedAndStopOnRelease()
+	public void BulletsFlyWhilePressedAndStopOnRelease()
 	{
 		var g = Game.Mission(1);
 		g.Only("ArmyCar");
@@ -34,7 +34,7 @@ public class FireTests
 	}
 
 	[Fact]
-	public void B8_Mission1IsWonByAimingAndFiring()
+	public void Mission1IsWonByAimingAndFiring()
 	{
 		var g = Game.Mission(1);
 		PlayerPrefs.SetInt("NightTankLevel", 0);

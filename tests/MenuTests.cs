@@ -5,7 +5,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void M1_OpeningTheMenuShowsTheSettingsAndTheBanner()
+	public void OpeningTheMenuShowsTheSettingsAndTheBanner()
 	{
 		var g = new Game(0, false);
 		Assert.True(g.Menu.soundf.activeSelf && !g.Menu.soundt.activeSelf);
@@ -16,7 +16,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_PlayRestartsTheBriefingAndNextOpensLevelSelect()
+	public void PlayRestartsTheBriefingAndNextOpensLevelSelect()
 	{
 		var g = new Game();
 		UILabel text = g.Menu.gameBriefing.GetComponent<UILabel>();
@@ -34,7 +34,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_OnlyOpenLevelsLoadTheBattle()
+	public void OnlyOpenLevelsLoadTheBattle()
 	{
 		var g = new Game(1);
 		Assert.Contains("locked: 3 4 5 |", g.Do("ClickPlay", "ClickNext"));
@@ -43,7 +43,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_SoundTogglesVolumeAndIconsAndMusicItsIcons()
+	public void SoundTogglesVolumeAndIconsAndMusicItsIcons()
 	{
 		var g = new Game();
 		Assert.Contains("sound off (volume 0)", g.Do("ClickSound"));
@@ -54,7 +54,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_EscapeAndExitOpenThePromptNoReturnsYesQuits()
+	public void EscapeAndExitOpenThePromptNoReturnsYesQuits()
 	{
 		var g = new Game();
 		g.Do("ClickPlay");
@@ -66,14 +66,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_BackLeavesLevelSelect()
+	public void BackLeavesLevelSelect()
 	{
 		var g = new Game();
 		Assert.Contains("panels: MainMenu |", g.Do("ClickPlay", "ClickNext", "ClickBack"));
 	}
 
 	[Fact]
-	public void M7_MoreAndRateOpenTheStorePages()
+	public void MoreAndRateOpenTheStorePages()
 	{
 		var g = new Game();
 		g.Do("ClickMore", "ClickRate");
